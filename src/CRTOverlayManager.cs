@@ -36,7 +36,7 @@ public class CRTOverlayManager : MonoBehaviour
 
         RenderTextureManager.Instance.EnableRenderTexture();
 
-        if(SettingsPreferences.CRTRatio == SettingsPreferences.CRTScreenRatio.FourThree)
+        if(SettingsPreferences.CRTRatio == SettingsPreferences.AspectRatio.Wide)
         {
             // 1440x1080 is a 4:3 fullscreen resolution; the other ratio uses 1152x1080.
             Screen.SetResolution(1440, 1080, true);
@@ -59,8 +59,8 @@ public class CRTOverlayManager : MonoBehaviour
         Glass.SetActive(SettingsPreferences.GlassEffect);
         Distortion.SetActive(SettingsPreferences.BarrelDistortion);
 
-            if(SettingsPreferences.CRTRatio == SettingsPreferences.CRTScreenRatio.FourThree && SettingsPreferences.DisplayMode == SettingsPreferences.VideoMode.CRTMode ||
-                SettingsPreferences.EmulatorRatio == SettingsPreferences.PXP8Ratio.FourThree && SettingsPreferences.DisplayMode == SettingsPreferences.VideoMode.EmulatorMode)
+            if(SettingsPreferences.CRTRatio == SettingsPreferences.AspectRatio.Wide && SettingsPreferences.DisplayMode == SettingsPreferences.VideoMode.CRTMode ||
+                SettingsPreferences.EmulatorRatio == SettingsPreferences.AspectRatio.Wide && SettingsPreferences.DisplayMode == SettingsPreferences.VideoMode.EmulatorMode)
             {
             Debug.Log(SettingsPreferences.DisplayMode.ToString() + " : " + SettingsPreferences.PXPCamera.ToString());
             RenderTextureManager.Instance.EnableRenderTexture();

@@ -70,7 +70,7 @@ public class Cutscene : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
     }
 
-    public IEnumerator PlayNextDialogue(Transform focus, bool reEnablePlayer, bool playsound)
+    public IEnumerator PlayNextDialogue(Transform focus, bool reEnablePlayer = false, bool playsound = true)
     {
         
         yield return new WaitWhile(() => InputManager.GamePaused);

@@ -12,8 +12,8 @@ public class EmulatorEffectSettings : MonoBehaviour
     /// </summary>
     private SettingsPreferences.AspectRatio i;
     /// <summary>
-    /// Starts false even when the preference is true, so the first EnablePXPCamera call turns it
-    /// on.
+    /// Starts from the saved preference, so the first EnablePXPCamera call turns it off when it was
+    /// saved on.
     /// </summary>
     private bool PXP;
 
@@ -24,7 +24,7 @@ public class EmulatorEffectSettings : MonoBehaviour
     void Start()
     {
         PXPCam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<PixelPerfectCamera>();
-        bool pxp = SettingsPreferences.PXPCamera;
+        bool pxp = PXP = SettingsPreferences.PXPCamera;
         PXPCover.SetActive(!pxp);
         
         //pxpsettings

@@ -1,0 +1,71 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The player: walks from InputManager's Move values, keeps the walk animator's facing, and starts the
+/// Interact of the Interactable it touches when Interact is pressed.
+/// </summary>
+public class PlayerMovement : MonoBehaviour
+{
+    /// <summary>
+    /// Count of reasons to hold the player still; each caller adds one and takes it away again, so
+    /// the player moves only while this is zero or below.
+    /// </summary>
+    public static int HaltPlayer = 0;
+
+    [SerializeField] float Speed = 5f;
+
+    Animator animator;
+    Interactable Touching;
+
+    void Start()
+    {
+        animator = GetComponent<Animator>();
+    }
+
+    void Update()
+    {
+        if (HaltPlayer > 0 || InputManager.GamePaused)
+        {
+            // Held still: idle, keeping the last facing.
+            animator.SetFloat("speed", 0);
+            animator.SetFloat("horizontal", 0);
+            animator.SetFloat("vertical", 0);
+            return;
+        }
+
+        Vector2 Move = new Vector2(InputManager.PlayerMoveX, InputManager.PlayerMoveY);
+        transform.position += (Vector3)(Move * Speed * Time.deltaTime);
+
+        animator.SetFloat("speed", Move.magnitude);
+        animator.SetFloat("horizontal", Move.x);
+        animator.SetFloat("vertical", Move.y);
+        if (Move != Vector2.zero)
+        {
+            animator.SetFloat("lasthorizontal", Move.x);
+            animator.SetFloat("lastvertical", Move.y);
+        }
+
+        if (InputManager.InteractPressedThisFrame && Touching != null)
+        {
+            Touching.StartCoroutine(Touching.Interact(gameObject));
+        }
+    }
+
+    void OnTriggerEnter2D(Collider2D other)
+    {
+        if (other.TryGetComponent(out Interactable interactable))
+        {
+            Touching = interactable;
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        // A switched-off collider counts as leaving, so an Interactable can end its own use.
+        if (other.GetComponent<Interactable>() == Touching)
+        {
+            Touching = null;
+        }
+    }
+}
