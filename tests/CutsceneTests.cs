@@ -52,6 +52,7 @@ public class CutsceneTests : GameTest
                 : null;
             if (value != null) field.SetValue(cutscene, value);
         }
+        PersistantPlayerData.CurrentScene = "Saved";
         scene.SetActive(true);
 
         // The engine's animation event is what lets the bed scenes go on.
@@ -64,9 +65,16 @@ public class CutsceneTests : GameTest
             anim.Invoke(cutscene, null);
         }
 
-        Assert.True(PlayUntil(() => end == null ? !Cutscene.incutscene : Scene == end));
+        // Every cutscene's first dialogue plays with its beep.
+        bool talked = false, beeped = false;
+        Assert.True(PlayUntil(() =>
+        {
+            if (DialogueManager.IsInDialogue && !talked) (talked, beeped) = (true, Music.SoundEffects.clip == Music.LowBeep);
+            return end == null ? !Cutscene.incutscene : Scene == end;
+        }));
+        Assert.Equal(talked, beeped);
         Assert.Empty(Engine.Errors);
-        Assert.Equal(end == "Title screen" ? null : end, PersistantPlayerData.CurrentScene);
+        Assert.Equal(end == null ? "Saved" : end == "Title screen" ? null : end, PersistantPlayerData.CurrentScene);
         if (end == null) Assert.Equal((0, true), (PlayerMovement.HaltPlayer, Door.EnablePlayer));
     }
 }

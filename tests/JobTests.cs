@@ -22,6 +22,11 @@ public class JobTests : GameTest
 
         Assert.True(Engine.RunUntil(() => controller.activeSelf, 10));
         Assert.False(splash.activeSelf);
+        Engine.Run(0.5f);
+        Assert.True(Fader.Cover.enabled);
+        Assert.InRange(Fader.Cover.color.a, 0.3f, 0.7f);
+        Engine.Run(0.6f);
+        Assert.False(Fader.Cover.enabled);
         Assert.True(Engine.RunUntil(() => Scene == "Title screen", 10));
         Assert.False(controller.activeSelf);
         Assert.Equal(1, Fader.Cover.color.a);
