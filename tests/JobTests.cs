@@ -350,10 +350,12 @@ public class JobTests : GameTest
         Assert.Equal(new[] { "Halt!", "Caught you." }, Said);
     }
 
-    [Fact]
-    public void HidingMaskStaysOnUntilTheLastObjectLeaves()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void HidingMaskStaysOnUntilTheLastObjectLeavesWhenItCounts(bool withCounter)
     {
-        var (mask, hiders) = Hiding(withCounter: true);
+        var (mask, hiders) = Hiding(withCounter);
         hiders[0].transform.position = Vector3.zero;
         hiders[1].transform.position = Vector3.zero;
         Engine.Frame();
@@ -361,7 +363,7 @@ public class JobTests : GameTest
 
         hiders[0].transform.position = new Vector3(10, 0);
         Engine.Frame();
-        Assert.True(mask.enabled);
+        Assert.Equal(withCounter, mask.enabled);
         hiders[1].transform.position = new Vector3(10, 0);
         Engine.Frame();
         Assert.False(mask.enabled);

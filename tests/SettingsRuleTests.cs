@@ -1,9 +1,10 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering.Universal;
+using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The rules of the settings, the glitch, the pause menu, doors and hiding masks.</summary>
+/// <summary>The rules of the settings, the glitch, the pause menu and doors.</summary>
 public class SettingsRuleTests : GameTest
 {
     [Fact]
@@ -120,7 +121,8 @@ public class SettingsRuleTests : GameTest
     [InlineData(true, "")]
     public void ADoorDoesNothingWhileOffOrWithoutATarget(bool enabled, string target)
     {
-        SceneManagement();
+        SceneManager.LoadScene("Home");
+        Engine.Frame();
         BuildManagers();
         Door.EnablePlayer = enabled;
         var door = Make("Door", new Vector3(0, 3));
@@ -132,25 +134,5 @@ public class SettingsRuleTests : GameTest
         Engine.Run(3);
         Assert.Equal("Home", Scene);
         Assert.True(Player.transform.position.y > 10);
-    }
-
-    static void SceneManagement()
-    {
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Home");
-        Engine.Frame();
-    }
-
-    [Fact]
-    public void WithoutACounterTheFirstToLeaveTurnsTheMaskOff()
-    {
-        var (mask, hiders) = Hiding(withCounter: false);
-        hiders[0].transform.position = Vector3.zero;
-        hiders[1].transform.position = Vector3.zero;
-        Engine.Frame();
-        Assert.True(mask.enabled);
-
-        hiders[0].transform.position = new Vector3(10, 0);
-        Engine.Frame();
-        Assert.False(mask.enabled);
     }
 }
