@@ -8,22 +8,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int nextId;
-        readonly int id = ++nextId;
-        string objectName;
-
         internal bool destroyed;
 
-        public virtual string name { get => objectName; set => objectName = value; }
-
-        public int GetInstanceID() => id;
-
-        /// <summary>Destroys at once: scripts get OnDisable and OnDestroy, coroutines end.</summary>
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go) go.DestroyTree();
-            else if (obj is Component c && !(c is Transform)) c.gameObject.RemoveComponent(c);
-        }
+        public virtual string name { get; set; }
 
         /// <summary>Keeps the object's root and its children across scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
@@ -31,8 +18,6 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             go.transform.root.gameObject.keptOnLoad = true;
         }
-
-        public override string ToString() => name;
     }
 
     public class GameObject : Object
@@ -77,13 +62,13 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>() => components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Tree().Where(t => includeInactive || t.gameObject.activeInHierarchy)
-                .SelectMany(t => t.gameObject.components.Where(c => !c.destroyed).OfType<T>()).ToArray();
+                .SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
 
         internal IEnumerable<Component> Components => components.ToArray();
 
@@ -111,24 +96,15 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
 
-        internal void RemoveComponent(Component component)
-        {
-            if (component is MonoBehaviour behaviour)
-            {
-                if (activeInHierarchy) behaviour.Sleep();
-                behaviour.Send("OnDestroy");
-            }
-            component.destroyed = true;
-            components.Remove(component);
-        }
-
+        /// <summary>Its scripts get OnDisable and their coroutines end; so do its children's.</summary>
         internal void DestroyTree()
         {
             if (destroyed) return;
             foreach (Transform child in transform.Children) child.gameObject.DestroyTree();
-            foreach (Component component in Components.Where(c => !(c is Transform))) RemoveComponent(component);
+            if (activeInHierarchy)
+                foreach (MonoBehaviour behaviour in Components.OfType<MonoBehaviour>()) behaviour.Sleep();
+            foreach (Component component in components) component.destroyed = true;
             destroyed = true;
-            transform.destroyed = true;
             transform.parent = null;
             Engine.Objects.Remove(this);
         }

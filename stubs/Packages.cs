@@ -12,7 +12,7 @@ namespace UnityEngine.Rendering.Universal
 
     public class PixelPerfectCamera : Behaviour
     {
-        public enum CropFrame { None, Pillarbox, Letterbox, Windowbox, StretchFill }
+        public enum CropFrame { None, Windowbox, StretchFill }
 
         public CropFrame cropFrame;
     }

@@ -14,8 +14,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
-
         /// <summary>Setting the parent keeps the local values, so the child takes its place under it.</summary>
         public Transform parent
         {
@@ -28,10 +26,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetParent(Transform newParent) { parent = newParent; }
-
         public Transform root => parent == null ? this : parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         internal IEnumerable<Transform> Children => children.ToArray();
         internal IEnumerable<Transform> Tree() => new[] { this }.Concat(children.SelectMany(c => c.Tree()));
