@@ -96,7 +96,7 @@ namespace UnityEngine
                 object current = top.Current;
                 if (current is IEnumerator nested) { c.Routines.Push(nested); continue; }
                 if (current is CustomYieldInstruction custom && !custom.keepWaiting) continue;
-                if (current is Coroutine other && (other.Done)) continue;
+                if (current is Coroutine other && other.Done) continue;
                 c.Waiting = current;
                 c.YieldFrame = Engine.FrameCount;
                 c.YieldedAtEndOfFrame = atEndOfFrame;
