@@ -259,10 +259,7 @@ public class JobTests : GameTest
     public void GlitchShowsForAMomentOnceInCrtMode()
     {
         SettingsPreferences.DisplayMode = SettingsPreferences.VideoMode.CRTMode;
-        var glitch = Make("Glitch");
-        glitch.SetActive(false);
-        Random.InitState(GlitchSeed);
-        Make("Effect").AddComponent<GlitchEffect>().Glitch = glitch;
+        GameObject glitch = Glitch(GlitchSeed);
 
         Engine.Frame();
         Assert.True(glitch.activeSelf);
@@ -270,9 +267,6 @@ public class JobTests : GameTest
         Assert.False(glitch.activeSelf);
         Assert.True(SettingsPreferences.GlitchTriggered);
     }
-
-    /// <summary>A seed whose first roll of Random.Range(1, 3) is 1.</summary>
-    internal const int GlitchSeed = 1;
 
     [Fact]
     public void WalkingIntoADoorLoadsItsTarget()

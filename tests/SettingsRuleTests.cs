@@ -71,17 +71,14 @@ public class SettingsRuleTests : GameTest
     }
 
     [Theory]
-    [InlineData(SettingsPreferences.VideoMode.EmulatorMode, JobTests.GlitchSeed, false)]
+    [InlineData(SettingsPreferences.VideoMode.EmulatorMode, GlitchSeed, false)]
     [InlineData(SettingsPreferences.VideoMode.CRTMode, 0, false)]
-    [InlineData(SettingsPreferences.VideoMode.CRTMode, JobTests.GlitchSeed, true)]
+    [InlineData(SettingsPreferences.VideoMode.CRTMode, GlitchSeed, true)]
     public void NoGlitchOutsideCrtOnTheOtherRollOrASecondTime(SettingsPreferences.VideoMode mode, int seed, bool triggered)
     {
         SettingsPreferences.DisplayMode = mode;
         SettingsPreferences.GlitchTriggered = triggered;
-        var glitch = Make("Glitch");
-        glitch.SetActive(false);
-        Random.InitState(seed);
-        Make("Effect").AddComponent<GlitchEffect>().Glitch = glitch;
+        GameObject glitch = Glitch(seed);
 
         Engine.Frame();
         Assert.False(glitch.activeSelf);
