@@ -12,8 +12,8 @@ public class EmulatorEffectSettings : MonoBehaviour
     /// </summary>
     private SettingsPreferences.AspectRatio i;
     /// <summary>
-    /// Starts from the saved preference, so the first EnablePXPCamera call turns it off when it was
-    /// saved on.
+    /// Starts on only where Start applies pixel-perfect (saved on, outside CRT mode), so the first
+    /// EnablePXPCamera call flips it from what the camera shows.
     /// </summary>
     private bool PXP;
 
@@ -24,7 +24,8 @@ public class EmulatorEffectSettings : MonoBehaviour
     void Start()
     {
         PXPCam = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<PixelPerfectCamera>();
-        bool pxp = PXP = SettingsPreferences.PXPCamera;
+        bool pxp = SettingsPreferences.PXPCamera;
+        PXP = pxp && SettingsPreferences.DisplayMode != SettingsPreferences.VideoMode.CRTMode;
         PXPCover.SetActive(!pxp);
         
         //pxpsettings

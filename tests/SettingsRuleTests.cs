@@ -51,15 +51,24 @@ public class SettingsRuleTests : GameTest
         Assert.True(SettingsPreferences.PXPCamera);
     }
 
-    /// <summary>Saved on, pixel-perfect turns off at the first toggle, and a mode switch turns it off without saving.</summary>
+    /// <summary>Saved on, pixel-perfect turns off at the first toggle, and a mode switch turns it off without saving;
+    /// from a CRT start, where it is not applied, the emulator button turns it on first.</summary>
     [Theory]
-    [InlineData(false, false)]
-    [InlineData(true, true)]
-    public void PixelPerfectSavedOnTurnsOff(bool byModeSwitch, bool stillSaved)
+    [InlineData(false, false, false)]
+    [InlineData(false, true, true)]
+    [InlineData(true, true, true)]
+    public void PixelPerfectSavedOnTurnsOff(bool crtStart, bool byModeSwitch, bool stillSaved)
     {
         SettingsPreferences.PXPCamera = true;
+        if (crtStart) SettingsPreferences.DisplayMode = SettingsPreferences.VideoMode.CRTMode;
         var display = new DisplayScene();
         Engine.Frame();
+        if (crtStart)
+        {
+            Assert.Equal(PixelPerfectCamera.CropFrame.StretchFill, display.PixelPerfect.cropFrame);
+            display.Mode.SetEmulatorDisplay();
+            Assert.False(display.Emulator.PXPCover.activeSelf);
+        }
         Assert.Equal(PixelPerfectCamera.CropFrame.Windowbox, display.PixelPerfect.cropFrame);
 
         if (byModeSwitch) display.Mode.SetCRTDisplay();
