@@ -1,9 +1,10 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The player: walks from InputManager's Move values, keeps the walk animator's facing, and starts the
-/// Interact of the Interactable it touches when Interact is pressed.
+/// Interact of every Interactable on the object it touched last when Interact is pressed.
 /// </summary>
 public class PlayerMovement : MonoBehaviour
 {
@@ -16,7 +17,8 @@ public class PlayerMovement : MonoBehaviour
     [SerializeField] float Speed = 5f;
 
     Animator animator;
-    Interactable Touching;
+    /// <summary>The touched colliders that hold an Interactable, the last entered at the end.</summary>
+    readonly List<Collider2D> Touching = new List<Collider2D>();
 
     void Start()
     {
@@ -46,9 +48,12 @@ public class PlayerMovement : MonoBehaviour
             animator.SetFloat("lastvertical", Move.y);
         }
 
-        if (InputManager.InteractPressedThisFrame && Touching != null)
+        if (InputManager.InteractPressedThisFrame && Touching.Count > 0)
         {
-            Touching.StartCoroutine(Touching.Interact(gameObject));
+            foreach (Interactable interactable in Touching[Touching.Count - 1].GetComponents<Interactable>())
+            {
+                interactable.StartCoroutine(interactable.Interact(gameObject));
+            }
         }
     }
 
@@ -56,16 +61,13 @@ public class PlayerMovement : MonoBehaviour
     {
         if (other.TryGetComponent(out Interactable interactable))
         {
-            Touching = interactable;
+            Touching.Add(other);
         }
     }
 
     void OnTriggerExit2D(Collider2D other)
     {
         // A switched-off collider counts as leaving, so an Interactable can end its own use.
-        if (other.GetComponent<Interactable>() == Touching)
-        {
-            Touching = null;
-        }
+        Touching.Remove(other);
     }
 }

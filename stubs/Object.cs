@@ -64,6 +64,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public bool TryGetComponent<T>(out T component) => (component = GetComponent<T>()) != null;
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
@@ -118,6 +120,7 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);

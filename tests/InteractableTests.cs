@@ -50,23 +50,47 @@ public class InteractableTests : GameTest
         Assert.Equal((0f, -1f), (animator.GetFloat("lasthorizontal"), animator.GetFloat("lastvertical")));
     }
 
+    /// <summary>One press starts both Interactables of the TV: the screen and its lines.</summary>
     [Fact]
-    public void TheTvShowsWhileSomeoneTalks()
+    public void TheTvShowsWhileItsDialoguePlays()
     {
         var npc = Beside();
         var screen = npc.GetComponent<SpriteRenderer>();
         screen.enabled = false;
         npc.AddComponent<Act1TV>();
+        Lines(npc, "The news.", "The weather.");
+        npc.AddComponent<DialoguePopup>();
 
         Interact();
         Assert.True(screen.enabled);
-        var speaker = Make("Speaker", new Vector3(0, 3));
-        Dialogue.StartCoroutine(Dialogue.StartDialogue(speaker.transform, Lines(speaker, "The news."), true, false));
         Engine.Run(1);
         Assert.True(screen.enabled);
         Assert.True(PlayUntil(() => !DialogueManager.IsInDialogue, 5));
         Engine.Frame();
         Assert.False(screen.enabled);
+        Assert.Equal(new[] { "The news.", "The weather." }, Said);
+    }
+
+    /// <summary>Side by side, Interact goes to the object entered last among those still touched.</summary>
+    [Fact]
+    public void InteractGoesToTheLastEnteredOfTheTouchedObjects()
+    {
+        BuildManagers(new Vector3(-5, 0));
+        foreach (var (name, x, width) in new[] { ("Shelf", 2f, 4f), ("Barrel", 5f, 2f) })
+        {
+            var item = Make(name, new Vector3(x, 0));
+            item.AddComponent<BoxCollider2D>().size = new Vector2(width, 2);
+            Lines(item, name + ".");
+            item.AddComponent<DialoguePopup>();
+        }
+
+        foreach (float x in new[] { 1f, 3.8f, 2f })
+        {
+            Player.transform.position = new Vector3(x, 0);
+            Interact();
+            Assert.True(PlayUntil(() => !DialogueManager.IsInDialogue, 5));
+        }
+        Assert.Equal(new[] { "Shelf.", "Barrel.", "Shelf." }, Said);
     }
 
     [Fact]
