@@ -59,7 +59,7 @@ public class PlayerMovement : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.TryGetComponent(out Interactable interactable))
+        if (other.TryGetComponent(out Interactable _))
         {
             Touching.Add(other);
         }
