@@ -25,14 +25,14 @@ public class DisplayModeSetting : MonoBehaviour
             CrtSettingsCover.SetActive(false);
             SettingsPreferences.DisplayMode = SettingsPreferences.VideoMode.CRTMode;
             CRTOverlayManager.Instance.SwapModeOn();
-            // Unlike SetCRTDisplay, the square CRT ratio turns the render texture off here.
+            // As in SetCRTDisplay, CRT mode uses the render texture with either ratio.
             if (SettingsPreferences.CRTRatio == SettingsPreferences.AspectRatio.Wide)
             {
                 RenderTextureManager.Instance.EnableRenderTexture();
             }
             else if (SettingsPreferences.CRTRatio == SettingsPreferences.AspectRatio.Square)
             {
-                RenderTextureManager.Instance.DisableRenderTexture();
+                RenderTextureManager.Instance.EnableRenderTexture();
             }
 
         }

@@ -21,9 +21,9 @@ public class SettingsRuleTests : GameTest
     }
 
     [Theory]
-    [InlineData(SettingsPreferences.AspectRatio.Wide, 1440, true)]
-    [InlineData(SettingsPreferences.AspectRatio.Square, 1152, false)]
-    public void CrtModeStartsAtItsRatiosResolution(SettingsPreferences.AspectRatio ratio, int width, bool renderTexture)
+    [InlineData(SettingsPreferences.AspectRatio.Wide, 1440)]
+    [InlineData(SettingsPreferences.AspectRatio.Square, 1152)]
+    public void CrtModeStartsAtItsRatiosResolution(SettingsPreferences.AspectRatio ratio, int width)
     {
         SettingsPreferences.DisplayMode = SettingsPreferences.VideoMode.CRTMode;
         SettingsPreferences.CRTRatio = ratio;
@@ -31,7 +31,7 @@ public class SettingsRuleTests : GameTest
         Engine.Frame();
 
         Assert.Equal((width, 1080), (Screen.width, Screen.height));
-        Assert.Equal(renderTexture, display.Output.activeSelf);
+        Assert.True(display.Output.activeSelf);
         Assert.Equal(1, display.Camera.rendererIndex);
     }
 
