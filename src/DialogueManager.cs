@@ -125,7 +125,7 @@ public class DialogueManager : MonoBehaviour
 
         SpriteMask.transform.localScale = new Vector3(SpriteMask.transform.localScale.x, LineCount + 4, SpriteMask.transform.localScale.z);
         // BoxOnTop is 1 at top and -1 at bottom, picking the mask offset for each side.
-        SpriteMask.transform.localPosition = new Vector3(0, (15) * BoxOnTop + LineCount + 4 * (BoxOnTop * -1), 0);
+        SpriteMask.transform.localPosition = new Vector3(0, (15) * BoxOnTop + (LineCount / 2 + 4) * (BoxOnTop * -1), 0);
 
         SpriteMask.SetActive(true);
 
