@@ -31,13 +31,15 @@ public class AIPatrolCatchPlayer : MonoBehaviour
     {
         // Returns early while the shared caught flag is set.
         if (AIManager.IsPlayerCaught) yield break;
+        AIManager.IsPlayerCaught = true;
         AIManager.ToggleUnitMoveOff();
         
         PlayerMovement.HaltPlayer += 1;
         yield return DialogueManager.Instance.StartDialogue(transform, Dialogue, true, false);
         yield return new WaitForSeconds(1f);
-        // The halt decrement after this line runs only if the coroutine outlives the scene load.
+        // The load takes effect at the end of the frame, so the lines after it still run.
         SceneManager.LoadScene("Main Colony Night");
         PlayerMovement.HaltPlayer -= 1;
+        AIManager.IsPlayerCaught = false;
     }
 }
