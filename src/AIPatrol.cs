@@ -51,8 +51,7 @@ public class AIPatrol : MonoBehaviour
     void Start()
     {
 
-        // Guards are added here and never removed, so the static list keeps entries across scene
-        // loads.
+        // Guards are added here and removed in OnDestroy, so a scene load leaves no stale entries.
         AIManager.Enemies.Add(this);
         Player = GameObject.FindGameObjectWithTag("Player").transform;
         PatrolScript = GetComponent<Patrol>();
@@ -71,6 +70,11 @@ public class AIPatrol : MonoBehaviour
     void LateUpdate()
     {
         
+    }
+
+    void OnDestroy()
+    {
+        AIManager.Enemies.Remove(this);
     }
 
     private IEnumerator movecam()

@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
-        bool awoken;
+        internal bool awoken;
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Scheduler.Start(this, routine);

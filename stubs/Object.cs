@@ -98,13 +98,14 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.tag == tag);
 
-        /// <summary>Its scripts get OnDisable and their coroutines end; so do its children's.</summary>
+        /// <summary>Its scripts get OnDisable, then OnDestroy if they woke, and their coroutines end; so do its children's.</summary>
         internal void DestroyTree()
         {
             if (destroyed) return;
             foreach (Transform child in transform.Children) child.gameObject.DestroyTree();
             if (activeInHierarchy)
                 foreach (MonoBehaviour behaviour in Components.OfType<MonoBehaviour>()) behaviour.Sleep();
+            foreach (MonoBehaviour behaviour in Components.OfType<MonoBehaviour>().Where(b => b.awoken)) behaviour.Send("OnDestroy");
             foreach (Component component in components) component.destroyed = true;
             destroyed = true;
             transform.parent = null;
