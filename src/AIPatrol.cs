@@ -109,9 +109,9 @@ public class AIPatrol : MonoBehaviour
             PlayerTransform[0].position = Player.position;
         }
 
-        // Reaching the end of the path while aggro means the last known position was reached,
-        // which starts the return to patrol.
-        if (LerpScript.reachedEndOfPath && IsAggro)
+        // Reaching the end of the path at the last known position while aggro starts the return
+        // to patrol; the end of a path from before the chase does not.
+        if (LerpScript.reachedEndOfPath && IsAggro && (Vector2)transform.position == (Vector2)PlayerTransform[0].position)
         {
             StartCoroutine(SetPassive());
         }
@@ -211,9 +211,10 @@ public class AIPatrol : MonoBehaviour
     public IEnumerator SetPassive()
     {
         IsAggro = false;
-        LerpScript.canMove = false;
+        Stopped += 1;
         PatrolScript.delay = delay;
         yield return new WaitForSeconds(2.5f);
+        Stopped -= 1;
         // If SetAggro runs during the wait, this step holds until that chase ends, so patrol
         // settings are not restored mid-chase.
         yield return new WaitUntil(() => !IsAggro);

@@ -28,18 +28,29 @@ public class GuardRuleTests : GameTest
         Assert.Equal(0, PlayerMovement.HaltPlayer);
     }
 
-    [Fact]
-    public void AChaseWidensSightUntilTheGuardGivesUpAtTheLastKnownPosition()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AChaseWidensSightUntilTheGuardGivesUpAtTheLastKnownPosition(bool resting)
     {
-        BuildManagers(new Vector3(4, -1.5f));
+        Vector3 seen = resting ? new Vector3(0, 2.5f) : new Vector3(4, -1.5f);
+        BuildManagers(resting ? new Vector3(0, -30) : seen);
         AIPatrol guard = Guard("Guard", Vector3.zero, new Vector3(10, 0));
         var arc = guard.transform.GetChild(2).GetComponent<BoxCollider2D>();
+        if (resting)
+        {
+            // In its arc, behind it, while it waits at the end of its path to a waypoint.
+            Set(guard, "delay", 10f);
+            Engine.Run(1);
+            Player.transform.position = seen;
+        }
         Assert.True(Engine.RunUntil(() => DialogueManager.IsInDialogue, 1));
         Assert.Equal(new Vector2(16, 16), arc.size);
 
         Player.transform.position = new Vector3(30, -30);
         Assert.True(PlayUntil(() => !DialogueManager.IsInDialogue, 5));
-        Assert.True(Engine.RunUntil(() => guard.transform.position == new Vector3(4, -1.5f), 5));
+        Assert.True(guard.IsAggro);
+        Assert.True(Engine.RunUntil(() => guard.transform.position == seen, 5));
         Assert.Equal(new Vector2(16, 16), arc.size);
         Assert.True(Engine.RunUntil(() => arc.size == new Vector2(7, 7), 3.5f));
         Assert.Same(guard.Waypoints, guard.GetComponent<Pathfinding.Patrol>().targets);
