@@ -42,18 +42,18 @@ public class ActIVCaught : Cutscene
         LookDown(player);
         // Set by the move's completion callback so dialogue waits for Ramona to arrive while the
         // coroutine runs on its own.
-        bool b = false;
+        bool ramonaArrived = false;
         StartCoroutine(MoveCharacter(Ramona, MovePoints[1].position, () =>
         {
-            b = true;
+            ramonaArrived = true;
         }));
 
-        yield return new WaitUntil(() => b);
+        yield return new WaitUntil(() => ramonaArrived);
         yield return PlayNextDialogue(player);
-        bool a = false;
+        bool soldierArrived = false;
         StartCoroutine(MoveCharacter(Soldier, MovePoints[2].position, () =>
         {
-            a = true;
+            soldierArrived = true;
         }));
 
         // The player turns after one second, before the soldier arrives; the WaitUntil below then
@@ -62,7 +62,7 @@ public class ActIVCaught : Cutscene
         LookRight(player);
         yield return Wait(.25f);
         LookRight(Ramona);
-        yield return new WaitUntil(() => a);
+        yield return new WaitUntil(() => soldierArrived);
 
         yield return PlayNextDialogue(player);
 
