@@ -2,7 +2,6 @@ using Pathfinding;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -204,7 +203,7 @@ public class Cutscene : MonoBehaviour
     /// Drives the character through its Patrol component by moving its first target, then waits for
     /// AILerp to reach it.
     /// </summary>
-    public IEnumerator MoveCharacter(Transform character, Vector3 target, [Optional] Action action)
+    public IEnumerator MoveCharacter(Transform character, Vector3 target, Action action = null)
     {
         yield return new WaitWhile(() => InputManager.GamePaused);
 
