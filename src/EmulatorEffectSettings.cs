@@ -10,7 +10,7 @@ public class EmulatorEffectSettings : MonoBehaviour
     /// Holds this screen's copy of the emulator ratio; ToggleAspectRatio keeps it in step with the
     /// preference.
     /// </summary>
-    private SettingsPreferences.AspectRatio i;
+    private SettingsPreferences.AspectRatio Ratio;
     /// <summary>
     /// Starts on only where Start applies pixel-perfect (saved on, outside CRT mode), so the first
     /// EnablePXPCamera call flips it from what the camera shows.
@@ -47,8 +47,8 @@ public class EmulatorEffectSettings : MonoBehaviour
         }
 
         //aspect
-        i = SettingsPreferences.EmulatorRatio;
-        if(i == SettingsPreferences.AspectRatio.Square)
+        Ratio = SettingsPreferences.EmulatorRatio;
+        if(Ratio == SettingsPreferences.AspectRatio.Square)
         {
             // 1152/1080 is about 1.07, shown for the square ratio.
             aspect.text = "1.07:1";
@@ -71,7 +71,7 @@ public class EmulatorEffectSettings : MonoBehaviour
     {
         // Pixel-perfect is only used with the square ratio, so turning it on from wide first
         // switches to square.
-        if (i == SettingsPreferences.AspectRatio.Wide && !PXP)
+        if (Ratio == SettingsPreferences.AspectRatio.Wide && !PXP)
         {
             ToggleAspectRatio();
         }
@@ -99,10 +99,10 @@ public class EmulatorEffectSettings : MonoBehaviour
     public void ToggleAspectRatio()
     {
         //squre to wide, set everything up for wide display
-        if(i == SettingsPreferences.AspectRatio.Square)
+        if(Ratio == SettingsPreferences.AspectRatio.Square)
         {
             
-            i = SettingsPreferences.AspectRatio.Wide;
+            Ratio = SettingsPreferences.AspectRatio.Wide;
             aspect.text = "4:3";
             SettingsPreferences.EmulatorRatio = SettingsPreferences.AspectRatio.Wide;
 
@@ -120,7 +120,7 @@ public class EmulatorEffectSettings : MonoBehaviour
         }
         else
         {
-            i = SettingsPreferences.AspectRatio.Square;
+            Ratio = SettingsPreferences.AspectRatio.Square;
             aspect.text = "1.07:1";
             SettingsPreferences.EmulatorRatio = SettingsPreferences.AspectRatio.Square;
             RenderTextureManager.Instance.DisableRenderTexture();
