@@ -28,8 +28,8 @@ public class AIPatrolHitbox : MonoBehaviour
         if (!other.CompareTag("Player")) return;
         // The ray runs from 2 units above the guard to 1 unit above the player, and the layers in
         // the mask are ignored.
-        Vector3 OtherPos = new Vector3(transform.parent.position.x, transform.parent.position.y + 2, transform.parent.position.z);
-        RaycastHit2D RaycastHit = Physics2D.Raycast(OtherPos, new Vector3(other.transform.position.x, other.transform.position.y + 1, other.transform.position.z) - OtherPos, Mathf.Infinity, ~layer);
+        Vector3 RayOrigin = new Vector3(transform.parent.position.x, transform.parent.position.y + 2, transform.parent.position.z);
+        RaycastHit2D RaycastHit = Physics2D.Raycast(RayOrigin, new Vector3(other.transform.position.x, other.transform.position.y + 1, other.transform.position.z) - RayOrigin, Mathf.Infinity, ~layer);
         // A ray that hits nothing has a null collider, so the mask must leave something in the way
         // for the ray to hit.
         if (RaycastHit.collider.CompareTag("Player"))
@@ -53,8 +53,8 @@ public class AIPatrolHitbox : MonoBehaviour
     private void FixedUpdate()
     {
         if(!Patrol.IsAggro) return;
-        Vector3 OtherPos = new Vector3(transform.parent.position.x, transform.parent.position.y + 2, transform.parent.position.z);
-        RaycastHit2D RaycastHit = Physics2D.Raycast(OtherPos, new Vector3(Player.transform.position.x, Player.transform.position.y + 1, Player.transform.position.z) - OtherPos, Mathf.Infinity, ~layer);
+        Vector3 RayOrigin = new Vector3(transform.parent.position.x, transform.parent.position.y + 2, transform.parent.position.z);
+        RaycastHit2D RaycastHit = Physics2D.Raycast(RayOrigin, new Vector3(Player.transform.position.x, Player.transform.position.y + 1, Player.transform.position.z) - RayOrigin, Mathf.Infinity, ~layer);
         if (!RaycastHit.collider.CompareTag("Player"))
         {
             Patrol.IsInSights = false;
